@@ -264,11 +264,13 @@ namespace SimulaDisplay
 				lines.Add(inifile.ReadLine());
 			}
 			inifile.Close();
+			// VTM2 needs LINE_COUNT entries in both columns, so the lines are padded with "".
+			while (lines.Count < SimulaDisplay.UControls.VTM2.LINE_COUNT) lines.Add("");
 			if (vtm != null)
 			{
 				SetLines_inner(lines.ToArray());
 				// The second column is emptied so old values do not stay next to the new lines.
-				SetxLines_inner(new string[] { });
+				SetxLines_inner(Enumerable.Repeat("", SimulaDisplay.UControls.VTM2.LINE_COUNT).ToArray());
 			}
 		}
 

@@ -68,7 +68,7 @@ namespace SimulaDisplay
         public Control CreateObject(Control parent)
         {
             Control control;
-            if (_Type == WidgetTypes.WIDGET_TYPE_QUOTE)
+            if (_Type == WidgetTypes.WIDGET_TYPE_MAIN)
             {
                 control = new SimulaDisplay.UControls.VTM2();
                 control.Padding = new Padding(2);
@@ -97,6 +97,7 @@ namespace SimulaDisplay
                 control.ForeColor = ForeColor;
                 control.Font = new Font(FontName, FontSize, FontBold ? FontStyle.Bold : FontStyle.Regular, GraphicsUnit.Pixel);
                 control.Text = DefaultText;
+                (control as ScrollText).Speed = Speed;
             }
             else if (_Type == WidgetTypes.WIDGET_TYPE_TIMER)
             {
