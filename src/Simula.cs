@@ -44,7 +44,7 @@ namespace SimulaDisplay
         void TestRecpath()
         {
             // A path with no address-like match is left unchanged.
-            Match m= Regex.Match(Cfg.CommentsRecPath, @"\d{1,3}.\d{1,3}.\d{1,3}.\d{1,3}");
+            Match m= Regex.Match(Cfg.CommentsRecPath, @"\d{1,3}\.\d{1,3}\.\d{1,3}\.\d{1,3}");
             if (m.Success) { 
                 // A reply within one second switches to the server's comments.php; otherwise the
                 // local comments.rec is used and the host is notified.

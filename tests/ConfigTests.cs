@@ -86,7 +86,7 @@ namespace SimulaDisplay.Tests
         public void CommentsAddressThatAnswersBecomesItsServer()
         {
             Assert.Equal("http://127.0.0.1/comments.php", new Simula(Support.Config("", recPath: "127.0.0.1")).Cfg.CommentsRecPath);
-            Assert.Equal("records/comments.rec", new Simula(Support.Config("", recPath: "records/comments.rec")).Cfg.CommentsRecPath);
+            Assert.Equal("records/10718-1.rec", new Simula(Support.Config("", recPath: "records/10718-1.rec")).Cfg.CommentsRecPath);
         }
 
         [Fact]
