@@ -117,14 +117,14 @@ namespace SimulaDisplay
         public static string GetRootPath()
         {
             // This assumes the assembly file is named SimulaDisplay.dll. The result keeps its
-            // trailing backslash, for example "C:\App\SimulaDisplay.dll" becomes "C:\App\".
-            return Assembly.GetExecutingAssembly().Location.Replace("\\SimulaDisplay.dll", "\\");
+            // trailing directory separator, for example "C:\App\SimulaDisplay.dll" becomes "C:\App\".
+            return Assembly.GetExecutingAssembly().Location.Replace(Path.DirectorySeparatorChar + "SimulaDisplay.dll", Path.DirectorySeparatorChar.ToString());
         }
 
         public static string GetRelativePath(string p)
         {
             string t = p;
-            string rp = Assembly.GetExecutingAssembly().Location.Replace("\\SimulaDisplay.dll", "\\");
+            string rp = GetRootPath();
             if (t.StartsWith(rp))
             {
                 // Replace changes every occurrence of the root, not only the prefix. Paths outside
@@ -138,11 +138,12 @@ namespace SimulaDisplay
         public static string GetAbsolutePath(string p)
         {
             string t = p;
-            string rp = Assembly.GetExecutingAssembly().Location.Replace("\\SimulaDisplay.dll", "\\");
+            string rp = GetRootPath();
             if (t.StartsWith(".\\"))
             {
-                // Replace also rewrites any later ".\" inside the path, not just the leading one.
-                t = t.Replace(".\\", rp);
+                // Replace also rewrites any later ".\" inside the path, not just the leading one;
+                // the path's backslashes then become this system's directory separator.
+                t = t.Replace(".\\", rp).Replace('\\', Path.DirectorySeparatorChar);
             }
 
             return t;

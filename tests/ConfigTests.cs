@@ -37,6 +37,17 @@ namespace SimulaDisplay.Tests
         }
 
         [Fact]
+        public void PathsWrittenFromTheAssemblyFolderAreFound()
+        {
+            string cfg = Support.Config(Support.Area("LOGO", 0, 0, 260, 80, @"<BackImage>.\resource\logo.png</BackImage>"));
+            File.WriteAllText(cfg, File.ReadAllText(cfg).Replace("resource/ads", @".\resource\ads"));
+
+            SimulaForm form = new SimulaForm(new Simula(cfg).Cfg);
+            Assert.NotNull(form.Controls.OfType<PictureBox>().Single().BackgroundImage);
+            form.Dispose();
+        }
+
+        [Fact]
         public void SaveEmbedsImagesAndLoadGivesTheSameConfiguration()
         {
             string png = Support.Temp(".png");
