@@ -12,6 +12,18 @@ namespace SimulaDisplay.Tests
     {
         static readonly string Layout = Support.Config(Support.Area("MAIN", 0, 0, 600, 400) + Support.Area("SCROLL", 0, 500, 1024, 100));
 
+        /// <summary>Raises one of the label's own mouse events, at a point local to it.</summary>
+        static void Mouse(Control area, string raise, MouseButtons button, int x, int y)
+        {
+            typeof(Control).GetMethod(raise, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(area, new object[] { new MouseEventArgs(button, 1, x, y, 0) });
+        }
+
+        static Label AreaOf(SimulaSetupForm setup, WidgetTypes type)
+        {
+            return setup.Controls[0].Controls.OfType<Label>().Single(l => ((Widget)l.Tag).Type == type);
+        }
+
         [Fact]
         public void AddedAreaIsSaved()
         {
@@ -56,10 +68,9 @@ namespace SimulaDisplay.Tests
         {
             Config saved = Support.Edit(Layout, setup =>
             {
-                Label scroll = setup.Controls[0].Controls.OfType<Label>().Single(l => ((Widget)l.Tag).Type == WidgetTypes.WIDGET_TYPE_SCROLL);
+                Label scroll = AreaOf(setup, WidgetTypes.WIDGET_TYPE_SCROLL);
                 // A press on the area selects it, as the editor's mouse handler does.
-                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(scroll, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+                Mouse(scroll, "OnMouseDown", MouseButtons.Right, 5, 5);
                 Action check = Support.WhenOpen<WidgetSetupForm>(dialog =>
                 {
                     Assert.Equal("宋体", Support.Find<ComboBox>(dialog, "cbFontName").Text);
@@ -143,6 +154,41 @@ namespace SimulaDisplay.Tests
                 Support.Item(setup.ContextMenuStrip, "预览").PerformClick();
                 check();
             });
+        }
+
+        [Fact]
+        public void HiddenAreaIsLeftOutOfTheSavedConfiguration()
+        {
+            Config saved = Support.Edit(Layout, setup =>
+            {
+                Label main = AreaOf(setup, WidgetTypes.WIDGET_TYPE_MAIN);
+                Mouse(main, "OnMouseDown", MouseButtons.Right, 5, 5);
+                Support.Item(main.ContextMenuStrip, "隐藏").PerformClick();
+            });
+
+            Assert.Equal(new[] { WidgetTypes.WIDGET_TYPE_SCROLL }, saved.Widgets.Select(w => w.Type).ToArray());
+        }
+
+        [Fact]
+        public void AreaIsDraggedFromItsMiddleAndWidenedFromItsRightEdge()
+        {
+            Config saved = Support.Edit(Layout, setup =>
+            {
+                Label main = AreaOf(setup, WidgetTypes.WIDGET_TYPE_MAIN);
+                // The hover picks the mode; the move with the left button held applies it.
+                Mouse(main, "OnMouseMove", MouseButtons.None, 300, 200);
+                Mouse(main, "OnMouseDown", MouseButtons.Left, 300, 200);
+                Mouse(main, "OnMouseMove", MouseButtons.Left, 330, 240);
+                Assert.Equal(new Point(30, 40), main.Location);
+
+                Mouse(main, "OnMouseMove", MouseButtons.None, 596, 200);
+                Mouse(main, "OnMouseDown", MouseButtons.Left, 596, 200);
+                Mouse(main, "OnMouseMove", MouseButtons.Left, 646, 210);
+            });
+
+            Widget area = saved.Widgets.Single(w => w.Type == WidgetTypes.WIDGET_TYPE_MAIN);
+            Assert.Equal(new Point(30, 40), area.Position);
+            Assert.Equal(new Size(650, 400), new Size(area.Width, area.Height));
         }
     }
 }
