@@ -78,7 +78,9 @@ namespace SimulaDisplay
                     colorStr = colorStr.Substring(1);
                 }
 
-                if (colorStr.Length == 6)
+                // A known colour name is never read as hex digits, so "Yellow" and "Red" stay names.
+                bool named = Color.FromName(colorStr).IsKnownColor;
+                if (!named && colorStr.Length == 6)
                 {
                     //not color name, is color # value
                     int r, g, b;
@@ -87,16 +89,20 @@ namespace SimulaDisplay
                     b = int.Parse(colorStr.Substring(4, 2), System.Globalization.NumberStyles.HexNumber);
                     c = Color.FromArgb(r, g, b);
                 }
-                else if (colorStr.Length == 3)
+                else if (!named && colorStr.Length == 3)
                 {
                     //not color name, is color # value
                     int r, g, b;
-                    // A short form digit is scaled by 16, so "F" gives 240, not 255, and "#FFF"
-                    // becomes (240,240,240).
-                    r = int.Parse(colorStr.Substring(0, 1), System.Globalization.NumberStyles.HexNumber) * 16;
-                    g = int.Parse(colorStr.Substring(1, 1), System.Globalization.NumberStyles.HexNumber) * 16;
-                    b = int.Parse(colorStr.Substring(2, 1), System.Globalization.NumberStyles.HexNumber) * 16;
+                    // A short form digit is scaled by 17, so "F" gives 255 and "#FFF" is white.
+                    r = int.Parse(colorStr.Substring(0, 1), System.Globalization.NumberStyles.HexNumber) * 17;
+                    g = int.Parse(colorStr.Substring(1, 1), System.Globalization.NumberStyles.HexNumber) * 17;
+                    b = int.Parse(colorStr.Substring(2, 1), System.Globalization.NumberStyles.HexNumber) * 17;
                     c = Color.FromArgb(r, g, b);
+                }
+                else if (!named && colorStr.Length == 8)
+                {
+                    // The AARRGGBB form that Color.Name gives a colour made from ARGB values.
+                    c = Color.FromArgb(int.Parse(colorStr, System.Globalization.NumberStyles.HexNumber));
                 }
                 else
                 {
@@ -249,9 +255,9 @@ namespace SimulaDisplay
             Whole_height = int.Parse(xfile.Element("Height").Value);
             if (xfile.Element("BackColor") != null)
             {
-                // Colour names are read back with Color.FromName, which pairs with Color.Name in
-                // Save. An unknown name yields a colour whose ARGB is 0, not black.
-                back_color = Color.FromName(xfile.Element("BackColor").Value);
+                // Colours are read back with StringToColor, which pairs with Color.Name in Save:
+                // a known name, or AARRGGBB for a colour made from ARGB values.
+                back_color = StringToColor(xfile.Element("BackColor").Value);
             }
 
             if (xfile.Element("BackImage") != null)
@@ -296,12 +302,12 @@ namespace SimulaDisplay
 
                     if (xel.Element("BackColor") != null)
                     {
-                        widget.BackColor = Color.FromName(xel.Element("BackColor").Value);
+                        widget.BackColor = StringToColor(xel.Element("BackColor").Value);
                     }
 
                     if (xel.Element("ForeColor") != null)
                     {
-                        widget.ForeColor = Color.FromName(xel.Element("ForeColor").Value);
+                        widget.ForeColor = StringToColor(xel.Element("ForeColor").Value);
                     }
 
                     // LineSpan is read twice with the same result, so the second read has no

@@ -42,7 +42,7 @@ namespace SimulaDisplay
         {
             cfg.Whole_width = (int)nudWidth.Value;
             cfg.Whole_height = (int)nudHeight.Value;
-            cfg.back_color = Color.FromName(cbBackColor.Text);
+            cfg.back_color = Config.StringToColor(cbBackColor.Text);
             cfg.back_image = txtBackImage.Text;
         }
 

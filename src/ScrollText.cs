@@ -72,7 +72,8 @@ namespace SimulaDisplay
         {
             Graphics g = e.Graphics;
 
-            g.FillRectangle( new SolidBrush(BackColor), ClientRectangle);
+            using (Brush back = new SolidBrush(BackColor))
+                g.FillRectangle(back, ClientRectangle);
 
             StringFormat strFmt = new StringFormat ();
             strFmt.LineAlignment = StringAlignment.Near;
@@ -80,7 +81,9 @@ namespace SimulaDisplay
             Rectangle rect = new Rectangle(_left/10, ClientRectangle.Top, 
                                                 _textWidth, ClientRectangle.Height);
 
-            g.DrawString(Text, Font, new SolidBrush(ForeColor), rect, strFmt);
+            using (Brush fore = new SolidBrush(ForeColor))
+                g.DrawString(Text, Font, fore, rect, strFmt);
+            strFmt.Dispose();
         }
 
         public void run() { 

@@ -240,7 +240,9 @@ namespace SimulaDisplay
 					Image tmp_img = Image.FromFile(Config.GetAbsolutePath(fileName));
 					Image img = new Bitmap(tmp_img);
 					tmp_img.Dispose();
+					Image old = photo.BackgroundImage;
 					photo.BackgroundImage = img;
+					if (old != null) old.Dispose();
 				}
 				catch (Exception)
 				{
@@ -439,12 +441,13 @@ namespace SimulaDisplay
 			if (touchDevice != IntPtr.Zero)
 			{
 				CloseDevice(touchDevice);
+				touchDevice = IntPtr.Zero;
 			}
 			UnInstallHook();
 		}
 		/// <summary>
 		/// The mouse hook lives from Load to FormClosed, where it is removed together with the
-		/// touch device.
+		/// touch device, which the next form's Load looks up again.
 		/// </summary>
 		private void SimulaForm_Load(object sender, EventArgs e)
 		{

@@ -342,6 +342,7 @@ namespace SimulaDisplay
                 // top, and SaveConfig then writes it first.
                 tsp.BringToFront();
             }
+            dlg.Dispose();
         }
 
         private void HideWidget_Click(object sender, System.EventArgs e)
@@ -385,6 +386,7 @@ namespace SimulaDisplay
             {
                 dlg.UpdateWidgetValues(target);
             }
+            dlg.Dispose();
         }
 
         private void tsScreenSaverSetup_Click(object sender, System.EventArgs e)
@@ -395,6 +397,7 @@ namespace SimulaDisplay
             {
                 dlg.UpdateConfig(sim.Cfg);
             }
+            dlg.Dispose();
         }
 
         private void tsScreenSetup_Click(object sender, System.EventArgs e)
@@ -409,6 +412,7 @@ namespace SimulaDisplay
                 MainPanel.Width = sim.Cfg.Whole_width;
                 MainPanel.Height = sim.Cfg.Whole_height;
             }
+            dlg.Dispose();
         }
 
         private void tsPreview_Click(object sender, System.EventArgs e)
@@ -418,6 +422,7 @@ namespace SimulaDisplay
             this.SaveConfig();
             SimulaForm previewer = new SimulaForm(sim.Cfg);
             previewer.Preview();
+            previewer.Dispose();
         }
 
         private void tsClose_Click(object sender, System.EventArgs e)
@@ -433,12 +438,11 @@ namespace SimulaDisplay
             if (objOpenFileDialog1.ShowDialog() == DialogResult.OK)
             {
                 sim.Cfg.Load(objOpenFileDialog1.FileName);
-                objOpenFileDialog1.Dispose();
                 MainPanel.Width = sim.Cfg.Whole_width;
                 MainPanel.Height = sim.Cfg.Whole_height;
-                // Old Labels are cleared before the loaded widgets are added, so initProperty
-                // below wires each new Label only once.
-                MainPanel.Controls.Clear();
+                // Old Labels are disposed, which takes them off the panel, before the loaded
+                // widgets are added, so initProperty below wires each new Label only once.
+                while (MainPanel.Controls.Count > 0) MainPanel.Controls[0].Dispose();
                 foreach (Widget w in sim.Cfg.Widgets)
                 {
                     MainPanel.Controls.Add(w.CreateSetupObject(null));
@@ -447,6 +451,7 @@ namespace SimulaDisplay
                 SelectedWidget = null;
                 this.initProperty();
             }
+            objOpenFileDialog1.Dispose();
         }
 
         private void tsModelSaveAs_Click(object sender, System.EventArgs e)
@@ -456,9 +461,11 @@ namespace SimulaDisplay
             objSaveFileDialog1.InitialDirectory = String.Format(@"{0}resource\templets", Config.GetRootPath());
             if (objSaveFileDialog1.ShowDialog() == DialogResult.OK)
             {
+                // The panel's current layout is written into sim.Cfg first, as for the preview.
+                this.SaveConfig();
                 sim.Cfg.Save(objSaveFileDialog1.FileName, true);
-                objSaveFileDialog1.Dispose();
             }
+            objSaveFileDialog1.Dispose();
         }
 
         #region Windows Form Designer generated code

@@ -9,7 +9,7 @@ namespace SimulaDisplay
     /// <summary>
     /// Edits one area of the layout: Init reads the Widget held in the Label's Tag, and
     /// UpdateWidgetValues writes the values back into it. Colours are chosen by name, because
-    /// Config.Save writes Color.Name and Config.Load reads it back with Color.FromName.
+    /// Config.Save writes Color.Name and Config.Load reads it back with Config.StringToColor.
     /// </summary>
     public class WidgetSetupForm : System.Windows.Forms.Form
     {
@@ -71,8 +71,8 @@ namespace SimulaDisplay
             w.FontName = cbFontName.Text;
             w.FontSize = (int)nudFontSize.Value;
             w.FontBold = chkFontBold.Checked;
-            w.ForeColor = Color.FromName(cbForeColor.Text);
-            w.BackColor = Color.FromName(cbBackColor.Text);
+            w.ForeColor = Config.StringToColor(cbForeColor.Text);
+            w.BackColor = Config.StringToColor(cbBackColor.Text);
             w.LineSpan = (int)nudLineSpan.Value;
             w.DefaultText = txtDefaultText.Text;
             w.BackImage = txtBackImage.Text;

@@ -65,7 +65,7 @@ namespace SimulaDisplay.Tests
             scroll.Position = new Point(5, 500);
             Widget timer = new Widget(WidgetTypes.WIDGET_TYPE_TIMER);
             timer.TimerStyle = TimerFormat.Short;
-            timer.ForeColor = Color.Red;
+            timer.ForeColor = Color.FromArgb(51, 102, 153);
             cfg.Widgets.AddRange(new[] { logo, scroll, timer });
             string first = Support.Temp(".xml");
             cfg.Save(first);
@@ -83,7 +83,7 @@ namespace SimulaDisplay.Tests
             Assert.Equal(ScrollSpeed.Low, loaded.Widgets[1].Speed);
             Assert.Equal(new Point(5, 500), loaded.Widgets[1].Position);
             Assert.Equal(TimerFormat.Short, loaded.Widgets[2].TimerStyle);
-            Assert.Equal(Color.Red, loaded.Widgets[2].ForeColor);
+            Assert.Equal(Color.FromArgb(51, 102, 153), loaded.Widgets[2].ForeColor);
 
             // Saving a loaded configuration copies its resources under the same ids.
             string second = Support.Temp(".xml");
@@ -104,8 +104,11 @@ namespace SimulaDisplay.Tests
         public void StringToColorRules()
         {
             Assert.Equal(Color.FromArgb(255, 128, 0), Config.StringToColor("#FF8000"));
-            Assert.Equal(Color.FromArgb(240, 128, 0), Config.StringToColor("#F80"));
+            Assert.Equal(Color.FromArgb(255, 136, 0), Config.StringToColor("#F80"));
             Assert.Equal(Color.Navy, Config.StringToColor("Navy"));
+            // Names of six or three letters are names, not hex digits.
+            Assert.Equal(Color.Yellow, Config.StringToColor("Yellow"));
+            Assert.Equal(Color.Red, Config.StringToColor("Red"));
             Assert.Equal(Color.Black, Config.StringToColor("NoSuchColour"));
             Assert.Equal(Color.Black, Config.StringToColor("#GG0000"));
             Assert.Equal(Color.Black, Config.StringToColor(null));

@@ -85,7 +85,7 @@ namespace SimulaDisplay.Tests
                 Assert.Equal(HorizontalAlignment.Center, Support.Field<HorizontalAlignment>(quote, "_valueAlignment"));
                 Assert.Equal(FontStyle.Bold, Support.Field<FontStyle>(quote, "_keyWeight"));
                 Assert.Equal(FontStyle.Italic, Support.Field<FontStyle>(quote, "_valueWeight"));
-                Assert.All(colors, c => Assert.Equal(Color.FromArgb(0, 0, 240), c));
+                Assert.All(colors, c => Assert.Equal(Color.FromArgb(0, 0, 255), c));
                 // An unknown weight falls back to Regular; keys left out keep their setting.
                 form.SetDrawStyle("KEYWEIGHT:heavy;");
                 Assert.Equal(FontStyle.Regular, Support.Field<FontStyle>(quote, "_keyWeight"));

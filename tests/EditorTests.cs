@@ -170,6 +170,29 @@ namespace SimulaDisplay.Tests
         }
 
         [Fact]
+        public void TemplateIsSavedWithTheLayoutOnThePanel()
+        {
+            string template = Support.Temp(".vtm");
+            Support.Edit(Layout, setup =>
+            {
+                Label main = AreaOf(setup, WidgetTypes.WIDGET_TYPE_MAIN);
+                Mouse(main, "OnMouseDown", MouseButtons.Right, 5, 5);
+                Support.Item(main.ContextMenuStrip, "隐藏").PerformClick();
+                Action check = Support.WhenOpen<Form>(dialog =>
+                {
+                    dialog.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = template;
+                    dialog.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+                }, "Save As");
+                Support.Item(setup.ContextMenuStrip, "模板另存为...").PerformClick();
+                check();
+            });
+
+            Config saved = new Config();
+            saved.Load(template);
+            Assert.Equal(new[] { WidgetTypes.WIDGET_TYPE_SCROLL }, saved.Widgets.Select(w => w.Type).ToArray());
+        }
+
+        [Fact]
         public void AreaIsDraggedFromItsMiddleAndWidenedFromItsRightEdge()
         {
             Config saved = Support.Edit(Layout, setup =>

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -27,6 +28,8 @@ namespace SimulaDisplay.Tests
                 Assert.Equal("1", sim.form.fb_result);
                 Assert.Matches(@"^\d{4}-\d\d-\d\d \d\d:\d\d:\d\d,1001,1\r?\n$", File.ReadAllText(rec));
             });
+            // The closed display let go of the touch panel, so the next one looks it up again.
+            Assert.Equal(IntPtr.Zero, typeof(SimulaForm).GetField("touchDevice", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
         }
 
         [Fact]

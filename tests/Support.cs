@@ -126,11 +126,11 @@ namespace SimulaDisplay.Tests
         }
 
         /// <summary>
-        /// Answers the first visible form of type T from a timer started now, so that a modal
-        /// dialog opened next is answered inside its own loop. The returned check fails the test
-        /// when the form never opened or the answer threw.
+        /// Answers the first visible form of type T (with the title text, if given) from a timer
+        /// started now, so that a modal dialog opened next is answered inside its own loop. The
+        /// returned check fails the test when the form never opened or the answer threw.
         /// </summary>
-        public static Action WhenOpen<T>(Action<T> answer) where T : Form
+        public static Action WhenOpen<T>(Action<T> answer, string text = null) where T : Form
         {
             Exception failure = null;
             bool answered = false;
@@ -138,7 +138,7 @@ namespace SimulaDisplay.Tests
             timer.Interval = 100;
             timer.Tick += (s, e) =>
             {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (text == null || f.Text == text));
                 if (form == null || answered)
                     return;
                 answered = true;
