@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -12,6 +14,17 @@ namespace SimulaDisplay.Tests
 {
     public class DisplayTests
     {
+        /// <summary>The points of the quote area painted in its text colour.</summary>
+        static Point[] Ink(VTM2 quote)
+        {
+            using (Bitmap bmp = new Bitmap(quote.Width, quote.Height))
+            {
+                quote.DrawToBitmap(bmp, new Rectangle(Point.Empty, quote.Size));
+                return (from x in Enumerable.Range(0, bmp.Width) from y in Enumerable.Range(0, bmp.Height)
+                        where bmp.GetPixel(x, y).ToArgb() == quote.ForeColor.ToArgb() select new Point(x, y)).ToArray();
+            }
+        }
+
         [Fact]
         public void ShowPutsTheDisplayOnTheSecondScreen()
         {
@@ -67,7 +80,7 @@ namespace SimulaDisplay.Tests
                 Assert.Equal(GraphicsUnit.Pixel, fonts[0].Unit);
                 Assert.True(fonts[0].Bold);
                 Assert.Equal(Color.FromArgb(255, 0, 0), colors[0]);
-                Assert.Equal(quote.Font.SizeInPoints * 1.5f, fonts[1].Size, 3);
+                Assert.Equal(quote.Font.Size * 1.5f, fonts[1].Size, 3);
                 Assert.False(fonts[1].Bold);
                 Assert.Equal(Color.Navy, colors[1]);
                 // Fewer than three fields, or a bad relative size, change nothing.
@@ -112,6 +125,33 @@ namespace SimulaDisplay.Tests
 
                 sim.form.SetLine(1, "合计");
                 Assert.Null(quote.BackgroundImage);
+
+                // Taking the picture away by resetting the styles, or by showing none, shows the
+                // text again.
+                sim.form.ShowImage("resource/ads/ad1.png");
+                sim.form.ResetLineStyles();
+                Assert.NotEmpty(Ink(quote));
+                quote.ShowImage(Path.GetFullPath("resource/ads/ad1.png"));
+                quote.ShowImage(null);
+                Assert.NotEmpty(Ink(quote));
+            });
+        }
+
+        [Fact]
+        public void LeftTopTextKeepsTheMarginsAndABoldKeyWidensItsColumn()
+        {
+            Support.Run(Support.Config(Support.Display), sim =>
+            {
+                VTM2 quote = Support.Quote(sim.form);
+                sim.form.SetLines(Support.Lines("Name"));
+                sim.form.SetxLines(Support.Lines("Zhang"));
+                sim.form.SetDrawStyle("HALIGN:LEFT;VALIGN:TOP;HASGRID:TRUE;");
+                Point[] regular = Ink(quote);
+                // The grid's top left corner.
+                Assert.Equal(new Point(quote.MarginLeft, quote.MarginTop), new Point(regular.Min(p => p.X), regular.Min(p => p.Y)));
+
+                sim.form.SetDrawStyle("KEYWEIGHT:BOLD;");
+                Assert.True(Ink(quote).Max(p => p.X) > regular.Max(p => p.X));
             });
         }
 
@@ -178,6 +218,30 @@ namespace SimulaDisplay.Tests
                     Assert.False(saver.Visible);
                 });
             }
+        }
+
+        [Fact]
+        public void ScreensaverFramesFollowTheSizeAndEffect13EndsOnThePicture()
+        {
+            Picview saver = new Picview();
+            saver.ImagePath = "resource/ads";
+            saver.Size = new Size(200, 100);
+            Bitmap first = Support.Field<List<Bitmap>>(saver, "bmps")[0];
+            saver.Size = new Size(300, 150);
+            // The frames of the old size are released.
+            Assert.Throws<ArgumentException>(() => first.Width);
+            // A minimised form leaves the control no height.
+            saver.Height = 0;
+            saver.Height = 150;
+
+            typeof(Picview).GetField("ieffect", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(saver, 13);
+            typeof(Picview).GetField("progress", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(saver, 100);
+            using (Bitmap bmp = new Bitmap(300, 150))
+            {
+                saver.DrawToBitmap(bmp, new Rectangle(0, 0, 300, 150));
+                Assert.Equal(Support.Field<Bitmap>(saver, "bmp1").GetPixel(150, 75), bmp.GetPixel(150, 75));
+            }
+            saver.Dispose();
         }
 
         [Fact]

@@ -27,7 +27,7 @@ namespace SimulaDisplay.UControls
         int ieffect = 0;
         /// <summary>
         /// bmp1 is the incoming image and bmp2 the outgoing one; bmp2 stays null until the first
-        /// transition has finished.
+        /// transition after a load has finished.
         /// </summary>
         Bitmap bmp1 = null;
         Bitmap bmp2 = null;
@@ -106,12 +106,16 @@ namespace SimulaDisplay.UControls
         }
         /// <summary>
         /// Runs on Load and on every Resize, so ImagePath must be set before the control loads.
-        /// With an empty path the list is only cleared, and the timer keeps whatever state it had.
+        /// The old frames are disposed and the next transition starts over an empty background.
+        /// With an empty path, or a control of no size (a minimised form), the list is only
+        /// cleared, and the timer keeps whatever state it had.
         /// </summary>
         void LoadPictures()
         {
+            bmps.ForEach(b => b.Dispose());
             bmps.Clear();
-            if (this.ImagePath != "")
+            bmp1 = bmp2 = null;
+            if (this.ImagePath != "" && this.Width > 0 && this.Height > 0)
             {
                 String[] files = System.IO.Directory.GetFiles(this.ImagePath);
                 for (int i = 0; i < files.Length; i++)
@@ -127,7 +131,7 @@ namespace SimulaDisplay.UControls
 						// size with no transparency, so later draws at (0,0) cover the screen.
 						Bitmap r = new Bitmap(this.Width,this.Height,PixelFormat.Format24bppRgb);
                         Graphics rg = Graphics.FromImage(r);
-                        rg.FillRectangle(new SolidBrush(Color.White), this.ClientRectangle);
+                        rg.FillRectangle(Brushes.White, this.ClientRectangle);
                         rg.DrawImage(b, rm);
                         bmps.Add(r);
                         b.Dispose();
@@ -382,7 +386,8 @@ namespace SimulaDisplay.UControls
 						g.DrawImage(bmp2, new Rectangle(wTh, 0, this.Width - w, this.Height), new Rectangle(wTh, 0, this.Width - w, this.Height), GraphicsUnit.Pixel);
                     }
                     break;
-                // Only bmp1 is drawn, sliding in from the right over the background.
+                // Only bmp1 is drawn, sliding in over the background: from the right in 12, from
+                // the left in 13.
                 case 12:
                     w = this.Width * progress / 100;
                     if (bmp1 != null)
@@ -394,7 +399,7 @@ namespace SimulaDisplay.UControls
                    w = this.Width * progress / 100;
                     if (bmp1 != null)
                     {
-                        g.DrawImage(bmp1, (w), 0);
+                        g.DrawImage(bmp1, (w - this.Width), 0);
                     }
                     break;
                 // The two halves of bmp1 close in over bmp2. At 100, hh14 = Height/2 and
@@ -447,6 +452,7 @@ namespace SimulaDisplay.UControls
 							ia.SetColorMatrix (matrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
 
 							g.DrawImage(bmp2,this.ClientRectangle,0,0,this.Width,this.Height,GraphicsUnit.Pixel,ia);
+							ia.Dispose();
 
 
                         }
@@ -465,6 +471,7 @@ namespace SimulaDisplay.UControls
 							ia.SetColorMatrix (matrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
 
 							g.DrawImage(bmp1,this.ClientRectangle,0,0,this.Width,this.Height,GraphicsUnit.Pixel,ia);
+							ia.Dispose();
 
                         }
                     }

@@ -35,11 +35,14 @@ namespace SimulaDisplay.UControls
             }
             Graphics g = e.Graphics;
             // The background is filled here so the old text is fully covered on each repaint.
-            g.FillRectangle(new SolidBrush(this.BackColor), this.ClientRectangle);
+            using (Brush back = new SolidBrush(this.BackColor))
+                g.FillRectangle(back, this.ClientRectangle);
             StringFormat sf = new StringFormat();
             sf.Alignment = StringAlignment.Center;
             sf.LineAlignment = StringAlignment.Center;
-            g.DrawString(time, this.Font, new SolidBrush(this.ForeColor), this.ClientRectangle, sf);
+            using (Brush fore = new SolidBrush(this.ForeColor))
+                g.DrawString(time, this.Font, fore, this.ClientRectangle, sf);
+            sf.Dispose();
         }
 
         private void timer1_Tick(object sender, EventArgs e)

@@ -137,6 +137,7 @@ namespace SimulaDisplay.UControls
             if (imgFile == null)
             {
                 this.BackgroundImage = null;
+                _DrawPending = false;
                 this.Invalidate();
                 return;
             }
@@ -147,6 +148,7 @@ namespace SimulaDisplay.UControls
             Bitmap img = new Bitmap(dummy_image);
             img.MakeTransparent(VTM2.TransparentKey);
             dummy_image.Dispose();
+            if (this.BackgroundImage != null) this.BackgroundImage.Dispose();
             this.BackgroundImage = img;
 
             _DrawPending = true;
@@ -156,6 +158,7 @@ namespace SimulaDisplay.UControls
 
         public void HideImage()
         {
+            if (this.BackgroundImage != null) this.BackgroundImage.Dispose();
             this.BackgroundImage = null;
             _DrawPending = false;
             this.Invalidate();
@@ -196,6 +199,7 @@ namespace SimulaDisplay.UControls
             _hasGrid = false;
 
             this.BackgroundImage = null;
+            _DrawPending = false;
             this.Invalidate();
         }
 
@@ -219,11 +223,11 @@ namespace SimulaDisplay.UControls
                 string font_face = (s[0].Length > 0) ? s[0] : this.Font.Name;
                 
                 float fsize;
-                // Example: a 12 pt control font with "*5" gives 12 * (1 + 5 / 10) = 18. Any other
+                // Example: a 12 px control font with "*5" gives 12 * (1 + 5 / 10) = 18. Any other
                 // non-numeric size keeps the control's size.
                 if (!float.TryParse(s[1], out fsize)) //'relative fsize parsing'
                 {
-                    fsize = this.Font.SizeInPoints;
+                    fsize = this.Font.Size;
                     if (s[1].StartsWith("*"))
                         fsize *= 1.0F + float.Parse(s[1].Substring(1))/10.0F;
                 }
@@ -334,7 +338,8 @@ namespace SimulaDisplay.UControls
             Graphics g = e.Graphics;
 
             if (this.BackgroundImage == null)
-                g.FillRectangle(new SolidBrush(this.BackColor), this.ClientRectangle);
+                using (Brush back = new SolidBrush(this.BackColor))
+                    g.FillRectangle(back, this.ClientRectangle);
             else
                 g.DrawImage(this.BackgroundImage, this.ClientRectangle);
 
@@ -377,14 +382,17 @@ namespace SimulaDisplay.UControls
 
                 // The appended space, kept by MeasureTrailingSpaces, pads each column by one
                 // space. The widest key and the widest value set column widths shared by all rows,
-                // so the cells line up.
-                s = g.MeasureString(string.Format("{0} ", _Lines[i]), _Fonts[i], new PointF(0, 0), sf).Width;
+                // so the cells line up. Each is measured with the weight it is drawn with.
+                using (Font keyFont = new Font(_Fonts[i], _keyWeight | _Fonts[i].Style))
+                    s = g.MeasureString(string.Format("{0} ", _Lines[i]), keyFont, new PointF(0, 0), sf).Width;
                 if (s > keyWidth)
                     keyWidth = s;
 
-                s = g.MeasureString(string.Format("{0} ", _xLines[i]), _Fonts[i], new PointF(0, 0), sf).Width;
+                using (Font valueFont = new Font(_Fonts[i], _valueWeight | _Fonts[i].Style))
+                    s = g.MeasureString(string.Format("{0} ", _xLines[i]), valueFont, new PointF(0, 0), sf).Width;
                 if (s > valueWidth)
                     valueWidth = s;
+                sf.Dispose();
 
                 // Each row is as tall as an "A" in its own font plus LineSpace, so the spacing
                 // also follows the last row.
@@ -393,8 +401,8 @@ namespace SimulaDisplay.UControls
 
             total_width = keyWidth + valueWidth;
 
-            int x1 = 0;
-            int y1 = 0;
+            int x1 = _MarginLeft;
+            int y1 = _MarginTop;
             if (_hAlignment == HorizontalAlignment.Center)
                 x1 = _MarginLeft + (int)((this.ClientSize.Width - _MarginLeft - _MarginRight - total_width) / 2);
             else if (_hAlignment == HorizontalAlignment.Right)
@@ -421,7 +429,9 @@ namespace SimulaDisplay.UControls
                 sf.LineAlignment = StringAlignment.Center;
                 sf.FormatFlags = StringFormatFlags.NoWrap;
 
-                g.DrawString(_Lines[i], ft, new SolidBrush(_Colors[i]), new Rectangle(x1, y1, (int)keyWidth, lineHeight), sf);   
+                SolidBrush brush = new SolidBrush(_Colors[i]);
+                g.DrawString(_Lines[i], ft, brush, new Rectangle(x1, y1, (int)keyWidth, lineHeight), sf);   
+                ft.Dispose();
         
                 ft = new Font(_Fonts[i], _valueWeight | _Fonts[i].Style);
                 sf.Alignment = _valueAlignment == HorizontalAlignment.Center ? StringAlignment.Center :
@@ -429,7 +439,10 @@ namespace SimulaDisplay.UControls
                 sf.LineAlignment = StringAlignment.Center;
                 sf.FormatFlags = StringFormatFlags.NoWrap;
 
-                g.DrawString(_xLines[i], ft, new SolidBrush(_Colors[i]), new Rectangle(x1 + (int) keyWidth, y1, (int)valueWidth, lineHeight), sf);
+                g.DrawString(_xLines[i], ft, brush, new Rectangle(x1 + (int) keyWidth, y1, (int)valueWidth, lineHeight), sf);
+                ft.Dispose();
+                sf.Dispose();
+                brush.Dispose();
 
                 // The key cell gets a full box. The value cell draws three sides and reuses the
                 // key cell's right edge. Adjacent rows draw over their shared edge.
@@ -445,6 +458,7 @@ namespace SimulaDisplay.UControls
                     g.DrawLine(pen, x1 + keyWidth, y1, x1 + keyWidth+ valueWidth, y1);
                     g.DrawLine(pen, x1 + keyWidth+ valueWidth, y1, x1 + keyWidth+ valueWidth, y1 + lineHeight);
                     g.DrawLine(pen, x1 + keyWidth+ valueWidth, y1 + lineHeight, x1 + keyWidth, y1 + lineHeight);
+                    pen.Dispose();
                 }
                 y1 += lineHeight;
             }
