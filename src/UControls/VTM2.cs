@@ -49,7 +49,7 @@ namespace SimulaDisplay.UControls
         private int _MarginTop;
         private int _MarginRight;
         private int _MarginBottom;
-        private bool _DrawPending;
+        private bool _ImageShown;
         /// <summary> 
         /// Required designer variable.
         /// </summary>
@@ -70,7 +70,7 @@ namespace SimulaDisplay.UControls
             _MarginTop = 10;
             _MarginRight = 10;
             _MarginBottom = 10;
-            _DrawPending = false;
+            _ImageShown = false;
 
             // The Paint handler draws everything, background included, into an off-screen buffer,
             // which avoids flicker from a separate erase.
@@ -137,21 +137,21 @@ namespace SimulaDisplay.UControls
             if (imgFile == null)
             {
                 this.BackgroundImage = null;
-                _DrawPending = false;
+                _ImageShown = false;
                 this.Invalidate();
                 return;
             }
 
             // Copying into a new Bitmap and disposing the loaded image releases the file, and
             // MakeTransparent then works on the copy. A missing or unreadable file throws here.
-            Image dummy_image =  Image.FromFile(imgFile);
-            Bitmap img = new Bitmap(dummy_image);
+            Image tmp_img =  Image.FromFile(imgFile);
+            Bitmap img = new Bitmap(tmp_img);
             img.MakeTransparent(VTM2.TransparentKey);
-            dummy_image.Dispose();
+            tmp_img.Dispose();
             if (this.BackgroundImage != null) this.BackgroundImage.Dispose();
             this.BackgroundImage = img;
 
-            _DrawPending = true;
+            _ImageShown = true;
 
             this.Invalidate();
         }
@@ -160,7 +160,7 @@ namespace SimulaDisplay.UControls
         {
             if (this.BackgroundImage != null) this.BackgroundImage.Dispose();
             this.BackgroundImage = null;
-            _DrawPending = false;
+            _ImageShown = false;
             this.Invalidate();
         }
 
@@ -199,7 +199,7 @@ namespace SimulaDisplay.UControls
             _hasGrid = false;
 
             this.BackgroundImage = null;
-            _DrawPending = false;
+            _ImageShown = false;
             this.Invalidate();
         }
 
@@ -263,53 +263,53 @@ namespace SimulaDisplay.UControls
             // COLOR : applied to every line
             // each entry ends with ';'
 
-            String field_="[hH][aA][sS][gG][rR][iI][dD]\\s*:\\s*([^;]*);";
-            String field0="[hH][aA][lL][iI][gG][nN]\\s*:\\s*([^;]*);";
-            String field1="[vV][aA][lL][iI][gG][nN]\\s*:\\s*([^;]*);";
-            String field2="[kK][eE][yY][aA][lL][iI][gG][nN]\\s*:\\s*([^;]*);";
-            String field3="[vV][aA][lL][uU][eE][aA][lL][iI][gG][nN]\\s*:\\s*([^;]*);";
-            String field4="[kK][eE][yY][wW][eE][iI][gG][hH][tT]\\s*:\\s*([^;]*);";
-            String field5="[vV][aA][lL][uU][eE][wW][eE][iI][gG][hH][tT]\\s*:\\s*([^;]*);";
-            String field6="[cC][oO][lL][oO][rR]\\s*:\\s*([^;]*);";
+            String hasGridField="[hH][aA][sS][gG][rR][iI][dD]\\s*:\\s*([^;]*);";
+            String hAlignField="[hH][aA][lL][iI][gG][nN]\\s*:\\s*([^;]*);";
+            String vAlignField="[vV][aA][lL][iI][gG][nN]\\s*:\\s*([^;]*);";
+            String keyAlignField="[kK][eE][yY][aA][lL][iI][gG][nN]\\s*:\\s*([^;]*);";
+            String valueAlignField="[vV][aA][lL][uU][eE][aA][lL][iI][gG][nN]\\s*:\\s*([^;]*);";
+            String keyWeightField="[kK][eE][yY][wW][eE][iI][gG][hH][tT]\\s*:\\s*([^;]*);";
+            String valueWeightField="[vV][aA][lL][uU][eE][wW][eE][iI][gG][hH][tT]\\s*:\\s*([^;]*);";
+            String colorField="[cC][oO][lL][oO][rR]\\s*:\\s*([^;]*);";
 
             Match m;
-            m =  Regex.Match(style_string, field_);
+            m =  Regex.Match(style_string, hasGridField);
             // Any value other than TRUE or YES turns the grid off.
             if(m.Success)
                 _hasGrid = m.Groups[1].Value.ToUpper()=="TRUE"  || m.Groups[1].Value.ToUpper()=="YES";
 
-            m = Regex.Match(style_string, field0);
+            m = Regex.Match(style_string, hAlignField);
             // Anything other than LEFT or RIGHT, including an empty value, centres.
             if (m.Success)
                 _hAlignment = m.Groups[1].Value.ToUpper() == "LEFT" ? HorizontalAlignment.Left :
                            (m.Groups[1].Value.ToUpper() == "RIGHT" ? HorizontalAlignment.Right : HorizontalAlignment.Center);
 
-            m = Regex.Match(style_string, field1);
+            m = Regex.Match(style_string, vAlignField);
             if (m.Success)
                 _vAlignment = m.Groups[1].Value.ToUpper() == "TOP" ? VerticalAlignment.Top :
                            (m.Groups[1].Value.ToUpper() == "BOTTOM" ? VerticalAlignment.Bottom : VerticalAlignment.Center);
 
-            m = Regex.Match(style_string, field2);
+            m = Regex.Match(style_string, keyAlignField);
             if (m.Success)
                 _keyAlignment = m.Groups[1].Value.ToUpper() == "LEFT" ? HorizontalAlignment.Left :
                            (m.Groups[1].Value.ToUpper() == "RIGHT" ? HorizontalAlignment.Right : HorizontalAlignment.Center);
 
-            m = Regex.Match(style_string, field3);
+            m = Regex.Match(style_string, valueAlignField);
             if (m.Success)
                 _valueAlignment = m.Groups[1].Value.ToUpper() == "LEFT" ? HorizontalAlignment.Left :
                            (m.Groups[1].Value.ToUpper() == "RIGHT" ? HorizontalAlignment.Right : HorizontalAlignment.Center);
 
-            m = Regex.Match(style_string, field4);
+            m = Regex.Match(style_string, keyWeightField);
             // On text that does not parse, Enum.TryParse sets Regular, which clears an earlier
             // weight. A list like "Bold, Italic" combines styles.
             if (m.Success)
                 Enum.TryParse(m.Groups[1].Value, true, out _keyWeight);
 
-            m = Regex.Match(style_string, field5);
+            m = Regex.Match(style_string, valueWeightField);
             if (m.Success)
                 Enum.TryParse(m.Groups[1].Value, true, out _valueWeight);
 
-            m = Regex.Match(style_string, field6);
+            m = Regex.Match(style_string, colorField);
             // Overrides every line's colour, including colours set by SetLineStyle.
             if (m.Success)
             {
@@ -345,7 +345,7 @@ namespace SimulaDisplay.UControls
 
             // While a ShowImage picture is up, only the background is drawn and the text is
             // skipped.
-            if (_DrawPending)
+            if (_ImageShown)
                 return;
 
             // Rows before the first non-empty row and after the last are skipped, but blank rows
