@@ -121,12 +121,12 @@ namespace SimulaDisplay.UControls
                 for (int i = 0; i < files.Length; i++)
                 {
                     String s = files[i];
-                    String ss = System.IO.Path.GetExtension(s).ToUpper();
+                    String ext = System.IO.Path.GetExtension(s).ToUpper();
                     // ToUpper makes the match case-insensitive. Other extensions are skipped.
-                    if (ss == ".BMP" || ss == ".JPG" || ss == ".PNG"||ss==".GIF")
+                    if (ext == ".BMP" || ext == ".JPG" || ext == ".PNG"||ext==".GIF")
                     {
                         Bitmap b = new Bitmap(s);
-                        Rectangle rm = ResetRectangle( b);
+                        Rectangle rm = FitRectangle( b);
 						// The white fill and the 24bpp format give every frame the full control
 						// size with no transparency, so later draws at (0,0) cover the screen.
 						Bitmap r = new Bitmap(this.Width,this.Height,PixelFormat.Format24bppRgb);
@@ -160,19 +160,19 @@ namespace SimulaDisplay.UControls
         /// Fits the image inside the control while keeping its aspect ratio. On 435x226, an 800x600
         /// image gives (67,0,301,226) and a 1600x400 image gives (0,58,435,109).
         /// </summary>
-        Rectangle ResetRectangle(Bitmap b)
+        Rectangle FitRectangle(Bitmap b)
         {
             Rectangle rm;
-			double r1 = (double)b.Width/(double)b.Height;
-			if (r1 > (double)this.Width / (double)this.Height)
+			double r1 = (double)b.Width/b.Height;
+			if (r1 > (double)this.Width / this.Height)
 			{
 				int w = this.Width;
-				int h = (int)Math.Round((double)this.Width / r1);
+				int h = (int)Math.Round(this.Width / r1);
 				rm = new Rectangle(0, (this.Height - h) / 2, w, h);
 			}
 			else
 			{
-				int w = (int)Math.Round((double)this.Height*r1);
+				int w = (int)Math.Round(this.Height*r1);
 				int h = this.Height;
 				rm = new Rectangle((this.Width - w) / 2, 0, w, h);
 			}
