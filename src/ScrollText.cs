@@ -54,7 +54,7 @@ namespace SimulaDisplay
         {
             Invalidate();
             // At the 20 ms interval this moves 100 px/s, Normal 50 px/s, any other speed 25 px/s.
-            if((int)Speed == 0) { 
+            if(Speed == ScrollSpeed.High) { 
                 _left -= 20;
             }
             else if(Speed  == ScrollSpeed.Normal) { 
