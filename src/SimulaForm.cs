@@ -57,7 +57,7 @@ namespace SimulaDisplay
 			#region 初始化背景
 			if (cfg.back_image != "")
 			{
-				#region D背景获取
+				#region 背景获取
 				Image bg_image = null;
 				string realpath = Config.GetAbsolutePath(cfg.back_image);
 				if (realpath.StartsWith("RES:"))
